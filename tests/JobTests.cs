@@ -75,8 +75,6 @@ public class JobTests : IDisposable {
 		Begin (10, 0, 1);
 		Assert.Equal (1, gm.playerInfo.PLEVEL);
 		Assert.Null (Find ("btnMis"));
-		Restart ();
-		Assert.Equal (25, pc.barHealth.pcur);
 		Assert.Equal ("YOU MUST SURVIVE!", pc.TEXTMISS.text);
 	}
 

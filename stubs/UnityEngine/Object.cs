@@ -21,18 +21,18 @@ namespace UnityEngine {
 		// Takes effect at the end of the frame.
 		public static void Destroy (GameObject obj) { Scene.doomed.Add (obj); }
 
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object {
-			GameObject o = (GameObject)(Object)original, copy = new GameObject (o.name + "(Clone)");
-			copy.tag = o.tag;
-			copy.active = o.active;
-			foreach (Component c in o.components.Where (c => !(c is Transform))) {
+		public static GameObject Instantiate (GameObject original, Vector3 position, Quaternion rotation) {
+			GameObject copy = new GameObject (original.name + "(Clone)");
+			copy.tag = original.tag;
+			copy.active = original.active;
+			foreach (Component c in original.components.Where (c => !(c is Transform))) {
 				Component k = (Component)c.MemberwiseClone ();
 				k.gameObject = copy;
 				copy.components.Add (k);
 			}
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			return (T)(Object)copy;
+			return copy;
 		}
 	}
 

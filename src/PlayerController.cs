@@ -330,7 +330,7 @@ using UnityEngine.UI;
 				if (gm.JoyPos.y>0)
 					player.transform.Translate(transform.forward* runSpeed*Time.deltaTime*gm.JoyPos.y);
 				else
-				if (gm.JoyPos.y<0.2f) 
+				if (gm.JoyPos.y<0) 
 				{
 					animstate=5;
 					player.transform.Translate(transform.forward* runSpeed*Time.deltaTime*gm.JoyPos.y/2);
@@ -505,9 +505,9 @@ using UnityEngine.UI;
 				// above 0.2.
 				if (eatf>0.2f)
 				{
-					healthCurrent+=5;
-					energyCurrent+=5;
-					foodCurrent+=10;
+					healthCurrent=Mathf.Clamp(healthCurrent+5,0,healthMax);
+					energyCurrent=Mathf.Clamp(energyCurrent+5,0,energyMax);
+					foodCurrent=Mathf.Clamp(foodCurrent+10,0,foodMax);
 					Destroy (PTC.colobj);
 					btnFood.SetActive(false);
 					       // colobj still holds a reference after Destroy, because Destroy takes
@@ -530,9 +530,9 @@ using UnityEngine.UI;
 				btnFood.SetActive(true);
 				if (eatf>0.2f)
 				{
-					healthCurrent+=5;
-					energyCurrent+=5;
-					foodCurrent+=10;
+					healthCurrent=Mathf.Clamp(healthCurrent+5,0,healthMax);
+					energyCurrent=Mathf.Clamp(energyCurrent+5,0,energyMax);
+					foodCurrent=Mathf.Clamp(foodCurrent+10,0,foodMax);
 					Destroy (PTC.colobj);
 					btnFood.SetActive(false);
 				}

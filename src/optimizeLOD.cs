@@ -38,11 +38,12 @@ public class optimizeLOD : MonoBehaviour {
 		for (int i = 0; i < iupd; i++) {
 
 				x++;
-				// The index wraps round, so an empty array makes g[0] throw.
+				// The index wraps round; an empty list or a destroyed object is skipped.
 				if (x >= g.Length)
 					x = 0;
 
 
+				if (x < g.Length && g [x] != null)
 				if (Vector3.Distance (g [x].transform.position, this.transform.position) < dist) {
 						g [x].SetActive (true);
 				} else {
@@ -55,7 +56,7 @@ public class optimizeLOD : MonoBehaviour {
 				if (b >= gd.Length)
 					b = 0;
 
-					if (gd [b] != null)
+					if (b < gd.Length && gd [b] != null)
 						if (Vector3.Distance (gd [b].transform.position, this.transform.position) < dist / 1.5f) {
 							gd [b].SetActive (true);
 					} else {
@@ -67,7 +68,7 @@ public class optimizeLOD : MonoBehaviour {
 				if (c >= gb.Length)
 					c = 0;
 
-					if (gb [c] != null)
+					if (c < gb.Length && gb [c] != null)
 						if (Vector3.Distance (gb [c].transform.position, this.transform.position) < dist / 1.5f) {
 							gb [c].SetActive (true);
 					} else {

@@ -308,5 +308,13 @@ public class JobTests : IDisposable {
 		Assert.NotNull (Find ("Tree2"));
 		Assert.NotNull (Find ("Dog2"));
 		Assert.Null (Find ("Tree1"));
+
+		// A scene with none of the three tags still runs its frames.
+		Scene.Unload ();
+		optimizeLOD alone = new GameObject ("LOD").AddComponent<optimizeLOD> ();
+		alone.on = true;
+		alone.iupd = 2;
+		Scene.Load ();
+		Scene.Frame (0.1f);
 	}
 }

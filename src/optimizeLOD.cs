@@ -10,26 +10,24 @@ public class optimizeLOD : MonoBehaviour {
 	public int iupd;
 	public bool on;
 
-	int x;
+	int gdIndex;
 
-	int a;
-	int b;
-	int c;
+	int dogIndex;
+	int birdIndex;
 
-	GameObject[] g;
-	GameObject[] gd;
-	GameObject[] gr;
-	GameObject[] gb;
+	GameObject[] gdObjects;
+	GameObject[] dogs;
+	GameObject[] birds;
 	// Use this for initialization
 	void Awake () {
-		g = GameObject.FindGameObjectsWithTag ("gd");
+		gdObjects = GameObject.FindGameObjectsWithTag ("gd");
 	
-		gd = GameObject.FindGameObjectsWithTag ("dog");
+		dogs = GameObject.FindGameObjectsWithTag ("dog");
 
-		gb = GameObject.FindGameObjectsWithTag ("bird");
+		birds = GameObject.FindGameObjectsWithTag ("bird");
 
-		Debug.Log (gb.Length);
-		Debug.Log (gd.Length);
+		Debug.Log (birds.Length);
+		Debug.Log (dogs.Length);
 	}
 	
 	// Update is called once per frame
@@ -37,42 +35,41 @@ public class optimizeLOD : MonoBehaviour {
 		if (on)
 		for (int i = 0; i < iupd; i++) {
 
-				x++;
+				gdIndex++;
 				// The index wraps round; an empty list or a destroyed object is skipped.
-				if (x >= g.Length)
-					x = 0;
+				if (gdIndex >= gdObjects.Length)
+					gdIndex = 0;
 
 
-				if (x < g.Length && g [x] != null)
-				if (Vector3.Distance (g [x].transform.position, this.transform.position) < dist) {
-						g [x].SetActive (true);
+				if (gdIndex < gdObjects.Length && gdObjects [gdIndex] != null)
+				if (Vector3.Distance (gdObjects [gdIndex].transform.position, this.transform.position) < dist) {
+						gdObjects [gdIndex].SetActive (true);
 				} else {
-						g [x].SetActive (false);
+						gdObjects [gdIndex].SetActive (false);
 				}
 
 
-				a++;
-				b++;
-				if (b >= gd.Length)
-					b = 0;
+				dogIndex++;
+				if (dogIndex >= dogs.Length)
+					dogIndex = 0;
 
-					if (b < gd.Length && gd [b] != null)
-						if (Vector3.Distance (gd [b].transform.position, this.transform.position) < dist / 1.5f) {
-							gd [b].SetActive (true);
+					if (dogIndex < dogs.Length && dogs [dogIndex] != null)
+						if (Vector3.Distance (dogs [dogIndex].transform.position, this.transform.position) < dist / 1.5f) {
+							dogs [dogIndex].SetActive (true);
 					} else {
-							gd [b].SetActive (false);
+							dogs [dogIndex].SetActive (false);
 					}
 
 
-				c++;
-				if (c >= gb.Length)
-					c = 0;
+				birdIndex++;
+				if (birdIndex >= birds.Length)
+					birdIndex = 0;
 
-					if (c < gb.Length && gb [c] != null)
-						if (Vector3.Distance (gb [c].transform.position, this.transform.position) < dist / 1.5f) {
-							gb [c].SetActive (true);
+					if (birdIndex < birds.Length && birds [birdIndex] != null)
+						if (Vector3.Distance (birds [birdIndex].transform.position, this.transform.position) < dist / 1.5f) {
+							birds [birdIndex].SetActive (true);
 					} else {
-							gb [c].SetActive (false);
+							birds [birdIndex].SetActive (false);
 
 					}
 

@@ -136,7 +136,6 @@ using UnityEngine.UI;
 		public GameObject TRASHEMPTY;
 		public bool btrash;
 
-		int tutortextcount;
 
 		void Awake () {
 			
@@ -183,8 +182,8 @@ using UnityEngine.UI;
 				if (gm.playerInfo.PLEVEL<=1) gm.playerInfo.PLEVEL=1;
 				}
 
-				barHealth.SetCurrent(healthCurrent);;
-				barEnergy.SetCurrent(energyCurrent);;
+				barHealth.SetCurrent(healthCurrent);
+				barEnergy.SetCurrent(energyCurrent);
 				barFood.SetCurrent(foodCurrent);
 				// XP always starts each level at 0, so BuyXP and the level-up thresholds in Update
 				// only see XP earned in this level.
@@ -252,7 +251,7 @@ using UnityEngine.UI;
 			Destroy (GameObject.Find ("TUTOR1"));
 			}
 			GameObject[] items_list;
-			items_list = GameObject.FindGameObjectsWithTag ("TR") as GameObject[];
+			items_list = GameObject.FindGameObjectsWithTag ("TR");
 			if (btrash)
 			{
 				foreach (GameObject item in items_list)
@@ -342,7 +341,6 @@ using UnityEngine.UI;
 		{
 			if (jumpf==0 && eatf==0 && attackf==0)
 			{
-				bool flag_manfight=false;
                 SoundPlay ("soundGoat2");
 				// Random.Range(1,6) is 1 to 5, so about one attack in five costs one energy.
 				if (Random.Range(1,6)==2)
@@ -361,7 +359,6 @@ using UnityEngine.UI;
 						if (PTC.colobj != null)
 						PTC.colobj.GetComponent<BotController>().healthCurrent-=5;
 						SoundPlay ("soundPunch1");
-						flag_manfight=true;
 					}
 				}
 
@@ -372,7 +369,6 @@ using UnityEngine.UI;
 						if (PTC.colobj != null)
 						PTC.colobj.GetComponent<BotController>().healthCurrent-=5;
 						SoundPlay ("soundPunch1");
-						flag_manfight=true;
 					}
 				}
 				if (attackf>0.2)
@@ -382,7 +378,6 @@ using UnityEngine.UI;
 						if (PTC.colobj != null)
 						PTC.colobj.GetComponent<BotController>().healthCurrent-=5;
 						SoundPlay ("soundPunch1");
-						flag_manfight=true;
 					}
 				}
 
@@ -393,7 +388,6 @@ using UnityEngine.UI;
 					if (PTC.colobj!= null)
 								if (PTC.colobj.GetComponent<ManAI>().healthCurrent>0)
 					{
-						flag_manfight=true;
 						Debug.Log(PTC.colobj.GetComponent<ManAI>().healthCurrent);
 						Debug.Log ("fight with man!");
 					{
@@ -433,7 +427,6 @@ using UnityEngine.UI;
 						}
 					}
 						SoundPlay ("soundKick");
-						flag_manfight=true;
 					}
 				}
 
@@ -444,7 +437,6 @@ using UnityEngine.UI;
 						if (PTC.colobj != null)
 						PTC.colobj.GetComponent<MissionCounter>().GoatButt();
 						SoundPlay ("soundPunch1");
-						flag_manfight=true;
 					}
 				}
 
@@ -455,7 +447,6 @@ using UnityEngine.UI;
 						if (PTC.colobj != null)
 						PTC.colobj.GetComponent<MissionCounter>().GoatButt();
 						SoundPlay ("soundPunch1");
-						flag_manfight=true;
 					}
 				}
 
@@ -465,7 +456,6 @@ using UnityEngine.UI;
 					if (PTC.colobj != null)
 					{
 						SoundPlay ("soundPunch1");
-					flag_manfight=true;
 				}
 
                     animstate = 4;
@@ -613,12 +603,11 @@ using UnityEngine.UI;
 			GameObject.Find ("GameMenu").SetActive (false);
 			winXP.text="XP "+GetXP().ToString();
 			evolveXP.text="XP "+GetXP().ToString();
-		gm.playerInfo.XP=(GetXP());;
+		gm.playerInfo.XP=GetXP();
 			gm.Win();
 		}
 
 		public GameObject textmission;
-		bool trfb;
 		float trft;
 		int lvl;
 		void Update () {
